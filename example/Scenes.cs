@@ -76,8 +76,8 @@ public static class Scenes
     static bool Press(string button)
     {
         Player player = Player.instance;
-        bool inGame = (player != null) && player.btn_callBallBack.GetComponent<Button>().interactable;
-        bool skill = (player != null) && player.btn_Skill01.GetComponent<Button>().interactable;
+        bool canRecall = (player != null) && player.btn_callBallBack.GetComponent<Button>().interactable;
+        bool canSkill = (player != null) && player.btn_Skill01.GetComponent<Button>().interactable;
         switch (button)
         {
             case "play":
@@ -90,11 +90,11 @@ public static class Scenes
                 if (soundButton != null) soundButton.func_ModifyVolume();
                 return true;
             case "recall":
-                if (inGame) player.callBallBack();
+                if (canRecall) player.callBallBack();
                 return true;
             case "skill":
             case "video":
-                if (skill)
+                if (canSkill)
                 {
                     Skill.instance.ShowPopUpSkill();
                     if (button == "skill") Skill.instance.func_Skill01();

@@ -42,6 +42,13 @@ public class GameTests
     static int Beams() => Scenes.Children(IBAC.instance.item_group);
     static int Coins() => PlayerPrefs.GetInt(CoinController.Coin);
 
+    static void Brick(float x, float y, float width, float height)
+    {
+        var brick = new GameObject("Brick") { tag = "Enemy" };
+        brick.transform.position = new Vector3(x, y);
+        brick.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+    }
+
     [Fact]
     public void SoundStartsOnThenAsSavedAndOneBGSoundSurvives()
     {
@@ -174,9 +181,7 @@ public class GameTests
     public void DotsStopAtABrickAndComeBackOffIt()
     {
         Play();
-        var brick = new GameObject("Brick") { tag = "Enemy" };
-        brick.transform.position = new Vector3(-1.32f, -4.04f);
-        brick.AddComponent<BoxCollider2D>().size = new Vector2(1, 0.3f);
+        Brick(-1.32f, -4.04f, 1, 0.3f);
         Scenes.Do("press 540 500");
         Scenes.Do("move 640 200");
         Assert.Equal(10, Scenes.DotsShown());
@@ -277,8 +282,7 @@ public class GameTests
     {
         PlayerPrefs.SetInt(CoinController.Coin, 40);
         Play();
-        var brick = new GameObject("Brick") { tag = "Enemy" };
-        brick.AddComponent<BoxCollider2D>().size = new Vector2(10, 1);
+        Brick(0, 0, 10, 1);
         Scenes.Do("skill");
         Scenes.Run(0.7f);
         Assert.Equal(0, Beams());
