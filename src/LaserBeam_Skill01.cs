@@ -9,6 +9,7 @@ public class LaserBeam_Skill01 : MonoBehaviour
 
     [SerializeField] public int direction;
     [SerializeField] public float speed;
+    private bool counted; // a beam counts once, though Destroy waits for the end of the frame
 
     // Update is called once per frame
     void Update()
@@ -33,6 +34,11 @@ public class LaserBeam_Skill01 : MonoBehaviour
 
     private void CheckSkillCount()
     {
+        if (counted)
+        {
+            return;
+        }
+        counted = true;
         Skill.instance.count += 1;
         // Seven beams are spawned per volley, so the seventh to finish restores the player and
         // lets the turn close.

@@ -283,6 +283,8 @@ public class GameTests
         PlayerPrefs.SetInt(CoinController.Coin, 40);
         Play();
         Brick(0, 0, 10, 1);
+        // A second brick in the same place: each beam touches both in one frame and counts once.
+        Brick(0, 0, 10, 1);
         Scenes.Do("skill");
         Scenes.Run(0.7f);
         Assert.Equal(0, Beams());
