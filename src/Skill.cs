@@ -68,7 +68,7 @@ public class Skill : MonoBehaviour
         // Marks the pending reward as the skill so the ad callback can grant it through
         // skillsuccess.
         UIData.successstate = 2;
-        UIData._Instance.ShowAdXX(); // SHOW AD
+        UIData._Instance.ShowRewardedVideo(); // SHOW AD
     }
 
     /// <summary>

@@ -47,7 +47,7 @@ public class UIData : MonoBehaviour
         AdNetwork.HideBanner();
     }
 
-    public void ShowAdXX()
+    public void ShowRewardedVideo()
     {
         AdNetwork.ShowRewardedVideo(HandleShowResult);
     }
