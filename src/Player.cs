@@ -237,7 +237,7 @@ public class Player : MonoBehaviour
     {
         canSpawn1 = false;
         //make clone balls
-        Instantiate(clone, new Vector3(insPos.x, insPos.y, 90f), transform.rotation, cloneballgroup.transform);
+        Instantiate(clone, new Vector3(insPos.x, insPos.y, 90f), transform.rotation, cloneballgroup);
         numberClone--;
         //gen clone time
         yield return new WaitForSeconds(.05f);
