@@ -70,7 +70,7 @@ namespace UnityEngine
                 due.Remove(d);
                 DestroyNow(d.obj);
             }
-            Input.was = Input.held;
+            Input.wasHeld = Input.held;
         }
 
         public static void Reset()
@@ -82,7 +82,7 @@ namespace UnityEngine
             Physics2D.touching.Clear();
             Time.time = 0;
             Time.timeScale = 1;
-            Input.held = Input.was = false;
+            Input.held = Input.wasHeld = false;
             Input.mousePosition = new Vector3();
         }
 
@@ -145,13 +145,13 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition;
         public static bool held;
-        internal static bool was;
+        internal static bool wasHeld;
         static bool down, up;
 
         internal static void Step()
         {
-            down = held && !was;
-            up = !held && was;
+            down = held && !wasHeld;
+            up = !held && wasHeld;
         }
 
         public static bool GetMouseButtonDown(int button) => down;
